@@ -4,6 +4,9 @@ using System.Data.SQLite;
 using System.IO;
 using System.Net;
 using ClearArtLibrary;
+using ClearArtLibrary.FanartTv;
+using ClearArtLibrary.LockstockMods;
+using ClearArtLibrary.XbmcStuff;
 
 namespace MediaPortalClearArtLoader
 {
@@ -13,8 +16,9 @@ namespace MediaPortalClearArtLoader
     internal enum MultipleImagesOptions
     {
       ManualSelect,
-      PickRandom,
       PickFirst,
+      PickRandom,
+      LoadAll,
     }
     #endregion
 
@@ -22,6 +26,7 @@ namespace MediaPortalClearArtLoader
     internal void StartConsoleDownloading(string _folderPath, string _dbPath, MultipleImagesOptions _option,
                                           ClearArtImage.ImageType _imageType, Boolean _overrideExisting)
     {
+      folderPath = _folderPath;
       try
       {
         // Keyed by series id, so a repeated id keeps the first name read and is only logged again.
@@ -86,7 +91,10 @@ namespace MediaPortalClearArtLoader
           SetProgressBar(series.Count, 0);
           WebClient client = new WebClient();
           Random rand = new Random();
-          List<ClearArtDownloader> clearartDownloaders = new List<ClearArtDownloader>();
+          List<ClearArtDownloader> clearartDownloaders = new List<ClearArtDownloader>
+          {
+            new XBMCStuffDownloader(), new FanartTvDownloader(), new LockstockModsDownloader()
+          };
           int processed = 0;
           foreach (var serie in series)
           {

@@ -474,7 +474,7 @@ namespace MediaPortalClearArtLoader
 
         private void cmdPauseProcessing_Click(object sender, EventArgs e)
         {
-            if (m_processingThread.ThreadState == ThreadState.Running)
+            if ((m_processingThread.ThreadState & (ThreadState.Suspended | ThreadState.SuspendRequested)) == 0)
             {
                 m_processingThread.Suspend();
                 Log("Paused processing");
