@@ -51,6 +51,7 @@ namespace MediaPortalClearArtLoader
                 }
                 catch (Exception) { }
 
+                // Once the dialog is gone there is nothing left to show the picture in.
                 try
                 {
                     BeginInvoke(new MethodInvoker(() =>
@@ -58,7 +59,7 @@ namespace MediaPortalClearArtLoader
                         if (lbImages.SelectedItem == _image) pbPreview.Image = _picture ?? pbPreview.ErrorImage;
                     }));
                 }
-                catch (InvalidOperationException) { } // the dialog is already gone
+                catch (InvalidOperationException) { }
             });
         }
     }

@@ -65,6 +65,7 @@ namespace ClearArtLoader.Tests
             var _sources = new ClearArtDownloader[] { new FanartTvDownloader(), new XBMCStuffDownloader(), new LockstockModsDownloader() };
             Assert.All(_sources, s => Assert.Empty(s.GetImages("80003")));
 
+            // Nothing listens at the proxy's port once it is stopped.
             Project.SilentProxy().Stop();
             try
             {

@@ -181,6 +181,7 @@ namespace ClearArtLoader.Tests
             return Await(f => MessageText(f) == text);
         }
 
+        /// <summary>The text of a message box: Mono's message box form keeps it in msgbox_text.</summary>
         private static string MessageText(Form form)
         {
             var _field = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);

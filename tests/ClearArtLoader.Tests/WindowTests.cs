@@ -12,7 +12,7 @@ namespace ClearArtLoader.Tests
     [Collection("sites")]
     public class WindowTests
     {
-        private const int PickFirst = 1, LoadAll = 3, ChooseManually = 0;
+        private const int ChooseManually = 0, PickFirst = 1, PickRandom = 2, LoadAll = 3;
 
         private readonly ArtSites m_sites;
 
@@ -53,7 +53,7 @@ namespace ClearArtLoader.Tests
             Window.Answer(Window.Message("Start Processing 4 series?"), "Yes");
         }
 
-        private static void Finish(Main main)
+        private static void Finish()
         {
             Window.Answer(Window.Message("Finished processing 4 items!"), "OK");
         }
@@ -142,7 +142,7 @@ namespace ClearArtLoader.Tests
             var _main = Open(_folder, "%s_%i.png", PickFirst, "ClearArt");
 
             Start(_main, Project.Database());
-            Finish(_main);
+            Finish();
 
             Assert.Equal("already here", File.ReadAllText(Path.Combine(_folder, "80001_0.png")));
             // XBMCStuff is asked before FanartTv, so its clear art comes first.
@@ -164,7 +164,7 @@ namespace ClearArtLoader.Tests
             File.WriteAllText(Path.Combine(_folder, "80002_0.png"), "old");
             var _main = Open(_folder, "%s_%i.png", LoadAll, "ClearArt");
             Start(_main, Project.Database());
-            Finish(_main);
+            Finish();
             Window.Do(_main, _main.Close);
 
             Assert.Equal(m_sites.Image("http://xbmcstuff.com/art/80002/clearart-0.png"), File.ReadAllBytes(Path.Combine(_folder, "80002_0.png")));
@@ -172,9 +172,9 @@ namespace ClearArtLoader.Tests
             Assert.Equal(m_sites.Image("http://fanart.tv/art/80002/clearart-1.png"), File.ReadAllBytes(Path.Combine(_folder, "80002_2.png")));
 
             _folder = Project.NewFolder();
-            _main = Open(_folder, "%s_%i.png", 2, "ClearArt");
+            _main = Open(_folder, "%s_%i.png", PickRandom, "ClearArt");
             Start(_main, Project.Database());
-            Finish(_main);
+            Finish();
             Window.Do(_main, _main.Close);
 
             Assert.Single(Directory.GetFiles(_folder, "80002_*.png"));
@@ -192,7 +192,7 @@ namespace ClearArtLoader.Tests
             Window.Do(_selector, () => _list.SelectedIndex = 1);
             Window.Answer(_selector, "OK");
             Window.Answer(Window.Await(f => f is ImageSelector && f.Text == "Select ClearArt for Many Arts"), "Skip series");
-            Finish(_main);
+            Finish();
             Window.Do(_main, _main.Close);
 
             Assert.Equal(m_sites.Image("http://fanart.tv/art/80001/tvthumb-1.png"), File.ReadAllBytes(Path.Combine(_folder, "80001_1.png")));
