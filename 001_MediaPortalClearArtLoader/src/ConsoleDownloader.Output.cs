@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using ClearArtLibrary;
@@ -32,7 +33,9 @@ namespace MediaPortalClearArtLoader
 
     private string GetFileName(int _serieId, string _serieName, int _index)
     {
-      var fileName = fileNamePattern.Replace("%s", _serieId.ToString()).Replace("%n", _serieName).Replace("%i", _index.ToString());
+      // Characters that a file name cannot hold become "_" in the series name.
+      var fileName = fileNamePattern.Replace("%s", _serieId.ToString())
+        .Replace("%n", string.Join("_", _serieName.Split(Path.GetInvalidFileNameChars()))).Replace("%i", _index.ToString());
       return folderPath + "\\" + fileName;
     }
 

@@ -80,6 +80,7 @@ namespace MediaPortalClearArtLoader
         catch (Exception)
         {
           // Any failure while reading the database ends the run before any download starts.
+          conn.Dispose();
           Log("Error processing database!");
           EndProcessing();
           return;
@@ -165,10 +166,13 @@ namespace MediaPortalClearArtLoader
             processed++;
             SetProgressBar(series.Count, processed);
           }
+          client.Dispose();
         }
       }
-      catch (Exception)
+      catch (Exception ex)
       {
+        Log("Uncaught error: " + ex);
+        EndProcessing();
       }
     }
 

@@ -292,10 +292,10 @@ namespace MediaPortalClearArtLoader
                                             var _selector =
                                                 new ImageSelector(_typeMatches, _seriesName, "Select ClearArt for " + _seriesName);
                                             var _result = _selector.ShowDialog();
+                                            int _selectedImage = _selector.SelectionIndex;
+                                            _selector.Dispose();
                                             if (_result == DialogResult.OK)
                                             {
-                                                int _selectedImage = _selector.SelectionIndex;
-
                                                 //Download selected image
                                                 DownloadImage(_selectedImage, _typeMatches, _client, GetFileName(_seriesId, _seriesName, _selectedImage), _seriesName);
                                             }
@@ -350,15 +350,18 @@ namespace MediaPortalClearArtLoader
                             _progress++;
                             SetProgressBar(_items.Count, _progress);
                         }
+                        _client.Dispose();
                     }
                 }
 
                 bool _createMissing = false;
-                // Invoking through any control of the form runs on the same UI thread. The value
-                // read here is cbMissingReport.
+                string _outputDir = "";
+                // Invoking through any control of the form runs on the same UI thread. The values
+                // read here are cbMissingReport and the output folder.
                 cbMultipleImages.Invoke(new MethodInvoker(() =>
                 {
                     _createMissing = cbMissingReport.Checked;
+                    _outputDir = txtOutputDir.Text;
                 }));
 
                 if (_createMissing)
@@ -372,7 +375,7 @@ namespace MediaPortalClearArtLoader
                     }
 
                     // The report is overwritten on every run.
-                    File.WriteAllText(txtOutputDir.Text + "\\missing_banners.txt", _missing.ToString());
+                    File.WriteAllText(_outputDir + "\\missing_banners.txt", _missing.ToString());
                 }
 
                 EndProcessing();
@@ -386,20 +389,29 @@ namespace MediaPortalClearArtLoader
             catch (Exception ex)
             {
                 MessageBox.Show("Uncaught error: " + ex);
+                EndProcessing();
             }
         }
 
         private string GetFileName(int seriesId, string seriesName, int index)
         {
-            string _filename = txtFileName.Text;
+            string _filename = "";
+            string _outputDir = "";
+            // Called from the worker thread, so the text boxes are read on the UI thread.
+            txtFileName.Invoke(new MethodInvoker(() =>
+            {
+                _filename = txtFileName.Text;
+                _outputDir = txtOutputDir.Text;
+            }));
             // Example: pattern "%s_%n_%i.png", id 12345, name "Foo", index 2 gives
-            // "<dir>\12345_Foo_2.png". The series name is inserted before "%i" is replaced, so a
-            // "%i" inside the name is replaced too.
+            // "<dir>\12345_Foo_2.png". Characters that a file name cannot hold become "_" in the
+            // name. The series name is inserted before "%i" is replaced, so a "%i" inside the name
+            // is replaced too.
             _filename = _filename.Replace("%s", seriesId.ToString());
-            _filename = _filename.Replace("%n", seriesName);
+            _filename = _filename.Replace("%n", string.Join("_", seriesName.Split(Path.GetInvalidFileNameChars())));
             _filename = _filename.Replace("%i", index.ToString());
 
-            return txtOutputDir.Text + "\\" + _filename;
+            return _outputDir + "\\" + _filename;
         }
 
         private void EndProcessing()
@@ -491,7 +503,13 @@ namespace MediaPortalClearArtLoader
         private void cmdCancel_Click(object sender, EventArgs e)
         {
             // Abort raises ThreadAbortException in DoProcessing, which is swallowed there without
-            // calling EndProcessing. That is why this handler restores the buttons itself.
+            // calling EndProcessing. That is why this handler restores the buttons itself. A paused
+            // worker is resumed first, since Abort does not end a suspended thread.
+            if ((m_processingThread.ThreadState & (ThreadState.Suspended | ThreadState.SuspendRequested)) != 0)
+            {
+                m_processingThread.Resume();
+                cmdPauseProcessing.Text = "Pause";
+            }
             m_processingThread.Abort();
             Log("Canceled Processing");
 

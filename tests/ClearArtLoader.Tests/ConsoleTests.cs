@@ -39,7 +39,7 @@ namespace ClearArtLoader.Tests
         public void TheCommandLineSavesImagesFromAllThreeSourcesUnderThePattern()
         {
             var _folder = Project.NewFolder();
-            var _database = Project.Database();
+            var _database = Project.Database("UPDATE local_series SET name = 'Many/Arts' WHERE id = 80002;");
             File.WriteAllText(Path.Combine(_folder, "80001_Single Show_0.png"), "already here");
 
             var _output = Run(_folder, _database, "%s_%n_%i.png", "PickFirst", "ClearArt", "false");
@@ -48,12 +48,12 @@ namespace ClearArtLoader.Tests
             Assert.Contains("Choose first available image", _output);
             Assert.Contains("No images available for series Nothing Here", _output);
             Assert.Equal("already here", File.ReadAllText(Path.Combine(_folder, "80001_Single Show_0.png")));
-            Assert.Equal(m_sites.Image("http://xbmcstuff.com/art/80002/clearart-0.png"), File.ReadAllBytes(Path.Combine(_folder, "80002_Many Arts_0.png")));
+            Assert.Equal(m_sites.Image("http://xbmcstuff.com/art/80002/clearart-0.png"), File.ReadAllBytes(Path.Combine(_folder, "80002_Many_Arts_0.png")));
 
             Run(_folder, _database, "%s_%n_%i.png", "LoadAll", "ClearLogo", "false");
 
-            Assert.Equal(m_sites.Image("http://fanart.tv/art/80002/clearlogo-2.png"), File.ReadAllBytes(Path.Combine(_folder, "80002_Many Arts_0.png")));
-            Assert.Equal(m_sites.Image("http://www.lockstockmods.net/art/80002/clearlogo-1.png"), File.ReadAllBytes(Path.Combine(_folder, "80002_Many Arts_2.png")));
+            Assert.Equal(m_sites.Image("http://fanart.tv/art/80002/clearlogo-2.png"), File.ReadAllBytes(Path.Combine(_folder, "80002_Many_Arts_0.png")));
+            Assert.Equal(m_sites.Image("http://www.lockstockmods.net/art/80002/clearlogo-1.png"), File.ReadAllBytes(Path.Combine(_folder, "80002_Many_Arts_2.png")));
             Assert.Equal(m_sites.Image("http://www.lockstockmods.net/art/80004/clearlogo-0.png"), File.ReadAllBytes(Path.Combine(_folder, "80004_Logo Show_0.png")));
         }
 

@@ -86,15 +86,15 @@ namespace ClearArtLoader.Tests
             return _folder;
         }
 
-        /// <summary>A series database made from stubs/series.sql in a new folder.</summary>
-        public static string Database()
+        /// <summary>A series database made from stubs/series.sql and then the given SQL, in a new folder.</summary>
+        public static string Database(string sql = "")
         {
             var _path = Path.Combine(NewFolder(), "series.db");
             using (var _connection = new SQLiteConnection("Data Source=" + _path))
             {
                 _connection.Open();
                 var _cmd = _connection.CreateCommand();
-                _cmd.CommandText = System.IO.File.ReadAllText(File("stubs/series.sql"));
+                _cmd.CommandText = System.IO.File.ReadAllText(File("stubs/series.sql")) + sql;
                 _cmd.ExecuteNonQuery();
             }
             return _path;
@@ -182,7 +182,7 @@ namespace ClearArtLoader.Tests
         }
 
         /// <summary>The text of a message box: Mono's message box form keeps it in msgbox_text.</summary>
-        private static string MessageText(Form form)
+        public static string MessageText(Form form)
         {
             var _field = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
             return _field == null ? null : (string)_field.GetValue(form);

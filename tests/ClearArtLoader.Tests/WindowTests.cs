@@ -138,16 +138,17 @@ namespace ClearArtLoader.Tests
         public void ProcessDatabaseSavesTheFirstMatchSkipsLoadedSeriesAndReportsTheMissing()
         {
             var _folder = Project.NewFolder();
-            File.WriteAllText(Path.Combine(_folder, "80001_0.png"), "already here");
-            var _main = Open(_folder, "%s_%i.png", PickFirst, "ClearArt");
+            File.WriteAllText(Path.Combine(_folder, "80001_Single Show_0.png"), "already here");
+            var _main = Open(_folder, "%s_%n_%i.png", PickFirst, "ClearArt");
 
-            Start(_main, Project.Database());
+            Start(_main, Project.Database("UPDATE local_series SET name = 'Many/Arts' WHERE id = 80002;"));
             Finish();
 
-            Assert.Equal("already here", File.ReadAllText(Path.Combine(_folder, "80001_0.png")));
-            // XBMCStuff is asked before FanartTv, so its clear art comes first.
-            Assert.Equal(m_sites.Image("http://xbmcstuff.com/art/80002/clearart-0.png"), File.ReadAllBytes(Path.Combine(_folder, "80002_0.png")));
-            Assert.Equal(new[] { "80001_0.png", "80002_0.png", "missing_banners.txt" },
+            Assert.Equal("already here", File.ReadAllText(Path.Combine(_folder, "80001_Single Show_0.png")));
+            // XBMCStuff is asked before FanartTv, so its clear art comes first. The slash cannot
+            // stand in a file name.
+            Assert.Equal(m_sites.Image("http://xbmcstuff.com/art/80002/clearart-0.png"), File.ReadAllBytes(Path.Combine(_folder, "80002_Many_Arts_0.png")));
+            Assert.Equal(new[] { "80001_Single Show_0.png", "80002_Many_Arts_0.png", "missing_banners.txt" },
                 Directory.GetFiles(_folder).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal));
             Assert.Equal(new[] { "Nothing Here(80003)", "Logo Show(80004)" }, File.ReadAllLines(Path.Combine(_folder, "missing_banners.txt")));
 
@@ -215,7 +216,7 @@ namespace ClearArtLoader.Tests
         }
 
         [Fact]
-        public void ProcessDatabaseRefusesABadFolderOrPatternAndReportsABadDatabase()
+        public void ProcessDatabaseRefusesABadFolderOrPatternAndReportsABadDatabaseOrAFailedSave()
         {
             var _main = Open("/no/such/folder", "%s.png", PickFirst, "ClearArt");
             Window.Click(_main, "Process Database");
@@ -234,6 +235,15 @@ namespace ClearArtLoader.Tests
             Window.OpenFile(Project.File("stubs/series.sql"));
             Window.Answer(Window.Message("Error processing database!"), "OK");
             Assert.True(SpinWait.SpinUntil(() => Ready(_main), 10000));
+
+            // A folder where the second series' file should go: its save fails.
+            var _folder = Project.NewFolder();
+            Directory.CreateDirectory(Path.Combine(_folder, "80002.png"));
+            Window.Do(_main, () => Get<TextBox>(_main, "txtOutputDir").Text = _folder);
+            Start(_main, Project.Database());
+            Window.Answer(Window.Await(f => (Window.MessageText(f) ?? "").StartsWith("Uncaught error: ")), "OK");
+            Assert.True(SpinWait.SpinUntil(() => Ready(_main), 10000));
+            Assert.True(File.Exists(Path.Combine(_folder, "80001.png")));
             Window.Do(_main, _main.Close);
         }
 
@@ -256,8 +266,12 @@ namespace ClearArtLoader.Tests
                 Assert.True(SpinWait.SpinUntil(() => Window.Read(_main, () => Get<Button>(_main, "cmdPauseProcessing").Text) == "Pause", 10000));
                 Assert.Equal(0, (int)(_worker.ThreadState & (ThreadState.Suspended | ThreadState.SuspendRequested)));
 
+                // Cancel while paused.
+                Window.Click(_main, "Pause");
+                Assert.True(SpinWait.SpinUntil(() => Window.Read(_main, () => Get<Button>(_main, "cmdPauseProcessing").Text) == "Resume", 10000));
                 Window.Click(_main, "Cancel");
                 Assert.True(SpinWait.SpinUntil(() => Ready(_main), 10000));
+                Assert.Equal("Pause", Window.Read(_main, () => Get<Button>(_main, "cmdPauseProcessing").Text));
                 // Under Mono the abort of a worker that was suspended lands when its request times out.
                 Assert.True(_worker.Join(30000));
                 Window.Do(_main, _main.Close);

@@ -54,8 +54,9 @@ namespace ClearArtLibrary.XbmcStuff
                         foreach (XmlNode xn2 in n2)
                         {
                             // The season comes from the element name, e.g. "season3" gives 3; a
-                            // name that does not parse throws and stops all further entries.
-                            int seasonNum = int.Parse(xn2.Name.Replace("season", ""));
+                            // name that does not parse gives season 0.
+                            int seasonNum;
+                            int.TryParse(xn2.Name.Replace("season", ""), out seasonNum);
                             temp = new ClearArtImage();
                             temp.ImagePath = xn2.InnerText;
                             temp.SeasonNum = seasonNum;

@@ -10,11 +10,9 @@ namespace ClearArtLibrary.Xml
     {
         internal static XmlDocument Fetch(string url)
         {
-            // The extra increment inside the loop means the body runs only once, so there is no
-            // second attempt.
+            // A failed attempt is made once more.
             for (int i = 0; i < 2;i++ )
             {
-                i++;
                 try
                 {
                     var req = (HttpWebRequest)WebRequest.Create(url);
@@ -32,9 +30,9 @@ namespace ClearArtLibrary.Xml
                             // referenced by the response.
                             doc.XmlResolver = null;
                             // Strips a leading space before the XML declaration, which LoadXml
-                            // would reject, and turns double-escaped apostrophe and œ entities
+                            // would reject, and turns double-escaped apostrophe and Œ entities
                             // into their characters.
-                            str = str.Replace(" <?xml", "<?xml").Replace("&amp;#39;", "'").Replace("&amp;#338;", "œ");
+                            str = str.Replace(" <?xml", "<?xml").Replace("&amp;#39;", "'").Replace("&amp;#338;", "Œ");
                             doc.LoadXml(str);
                             resp.Close();
                             stream.Close();
@@ -48,9 +46,8 @@ namespace ClearArtLibrary.Xml
                 }
                 catch
                 {
-                    // Any network, timeout or parse failure yields null rather than an exception,
-                    // so callers must check for null.
-                    return null;
+                    // Any network, timeout or parse failure in both attempts yields null rather
+                    // than an exception, so callers must check for null.
                 }
             }
             return null;
