@@ -39,7 +39,7 @@ namespace ClearArtLoader.Tests
         public void TheCommandLineSavesImagesFromAllThreeSourcesUnderThePattern()
         {
             var _folder = Project.NewFolder();
-            var _database = Project.Database("UPDATE local_series SET name = 'Many/Arts' WHERE id = 80002;");
+            var _database = Project.Rename(Project.Database(), 80002, "Many/Arts");
             File.WriteAllText(Path.Combine(_folder, "80001_Single Show_0.png"), "already here");
 
             var _output = Run(_folder, _database, "%s_%n_%i.png", "PickFirst", "ClearArt", "false");

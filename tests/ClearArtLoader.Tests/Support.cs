@@ -86,18 +86,33 @@ namespace ClearArtLoader.Tests
             return _folder;
         }
 
-        /// <summary>A series database made from stubs/series.sql and then the given SQL, in a new folder.</summary>
-        public static string Database(string sql = "")
+        /// <summary>A series database made from stubs/series.sql in a new folder.</summary>
+        public static string Database()
         {
             var _path = Path.Combine(NewFolder(), "series.db");
             using (var _connection = new SQLiteConnection("Data Source=" + _path))
             {
                 _connection.Open();
                 var _cmd = _connection.CreateCommand();
-                _cmd.CommandText = System.IO.File.ReadAllText(File("stubs/series.sql")) + sql;
+                _cmd.CommandText = System.IO.File.ReadAllText(File("stubs/series.sql"));
                 _cmd.ExecuteNonQuery();
             }
             return _path;
+        }
+
+        /// <summary>Gives a series of the database another name, and gives the database back.</summary>
+        public static string Rename(string database, int id, string name)
+        {
+            using (var _connection = new SQLiteConnection("Data Source=" + database))
+            {
+                _connection.Open();
+                var _cmd = _connection.CreateCommand();
+                _cmd.CommandText = "UPDATE local_series SET name = @name WHERE id = @id";
+                _cmd.Parameters.AddWithValue("@name", name);
+                _cmd.Parameters.AddWithValue("@id", id);
+                _cmd.ExecuteNonQuery();
+            }
+            return database;
         }
 
         /// <summary>A proxy that takes connections and never answers, so requests hang.</summary>

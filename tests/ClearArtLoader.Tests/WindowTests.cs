@@ -141,7 +141,7 @@ namespace ClearArtLoader.Tests
             File.WriteAllText(Path.Combine(_folder, "80001_Single Show_0.png"), "already here");
             var _main = Open(_folder, "%s_%n_%i.png", PickFirst, "ClearArt");
 
-            Start(_main, Project.Database("UPDATE local_series SET name = 'Many/Arts' WHERE id = 80002;"));
+            Start(_main, Project.Rename(Project.Database(), 80002, "Many/Arts"));
             Finish();
 
             Assert.Equal("already here", File.ReadAllText(Path.Combine(_folder, "80001_Single Show_0.png")));
