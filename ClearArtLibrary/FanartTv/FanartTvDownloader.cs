@@ -13,7 +13,7 @@ namespace ClearArtLibrary.FanartTv
         public List<ClearArtImage> GetImages(string _tvdbId)
         {
             List<ClearArtImage> retVal = new List<ClearArtImage>();
-            ClearArtImage temp = new ClearArtImage();
+            ClearArtImage temp;
 
             XmlNodeList nl;
             try
@@ -35,7 +35,7 @@ namespace ClearArtLibrary.FanartTv
                             // A child without a url attribute throws, and the catch then returns
                             // only the entries added before it.
                             temp.ImagePath = xn2.Attributes["url"].Value;
-                            temp.Type = ClearArtLibrary.ClearArtImage.ImageType.TVThumb;
+                            temp.Type = ClearArtImage.ImageType.TVThumb;
                             retVal.Add(temp);
                         }
                     }

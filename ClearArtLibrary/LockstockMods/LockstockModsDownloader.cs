@@ -16,7 +16,7 @@ namespace ClearArtLibrary.LockstockMods
         public List<ClearArtImage> GetImages(string _tvdbId)
         {
             List<ClearArtImage> retVal = new List<ClearArtImage>();
-            ClearArtImage temp = new ClearArtImage();
+            ClearArtImage temp;
 
             XmlDocument doc;
             try

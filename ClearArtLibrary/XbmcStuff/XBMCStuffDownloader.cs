@@ -14,7 +14,7 @@ namespace ClearArtLibrary.XbmcStuff
         public List<ClearArtImage> GetImages(string _tvdbId)
         {
             List<ClearArtImage> retVal = new List<ClearArtImage>();
-            ClearArtImage temp = new ClearArtImage();
+            ClearArtImage temp;
 
             XmlNodeList nl;
             try
@@ -32,7 +32,7 @@ namespace ClearArtLibrary.XbmcStuff
                             temp = new ClearArtImage();
                             temp.TvdbId = _tvdbId;
                             temp.ImagePath = xn2.InnerText;
-                            temp.Type = ClearArtLibrary.ClearArtImage.ImageType.TVThumb;
+                            temp.Type = ClearArtImage.ImageType.TVThumb;
                             retVal.Add(temp);
                         }
                     }

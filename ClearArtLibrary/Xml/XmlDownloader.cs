@@ -22,9 +22,8 @@ namespace ClearArtLibrary.Xml
                     {
                         using (var stream = resp.GetResponseStream())
                         {
-                            var str = "";
                             var reader = new StreamReader(stream, Encoding.UTF8);
-                            str = reader.ReadToEnd();
+                            var str = reader.ReadToEnd();
                             var doc = new XmlDocument();
                             // With no resolver, LoadXml does not fetch external DTDs or entities
                             // referenced by the response.
@@ -51,7 +50,6 @@ namespace ClearArtLibrary.Xml
                 }
             }
             return null;
-            }
-
         }
     }
+}
