@@ -33,8 +33,7 @@ namespace MediaPortalClearArtLoader
         var series =
           new Dictionary<int, String>();
         var lstNoImagesAvailable = new List<int>();
-        string strFile = _dbPath;
-        var conn = new SQLiteConnection(SQLiteConnStr(strFile));
+        var conn = new SQLiteConnection(SQLiteConnStr(_dbPath));
         try
         {
           conn.Open();
@@ -101,12 +100,10 @@ namespace MediaPortalClearArtLoader
           {
             var serieId = serie.Key;
             var serieName = serie.Value;
-            int option = (int)_option;
-            bool overrideExisting = _overrideExisting;
 
             // The existence check looks only at the index-0 file name. Files saved under other
             // indexes do not count as already loaded.
-            if (overrideExisting || option == 3 ||
+            if (_overrideExisting || _option == MultipleImagesOptions.LoadAll ||
                 !File.Exists(GetFileName(serieId, serieName, 0)))
             {
               Log("Loading available images for " + serieName + "(" + serieId + ")");
@@ -115,8 +112,7 @@ namespace MediaPortalClearArtLoader
               {
                 onlineImages.AddRange(downloader.GetImages(serieId.ToString()));
               }
-              ClearArtImage.ImageType imageType = _imageType;
-              var localImages = GetImageByType(onlineImages, imageType);
+              var localImages = GetImageByType(onlineImages, _imageType);
               // An empty or null result is treated the same, and the series id is recorded in the
               // no-images list.
               if (localImages != null && localImages.Count > 0)
@@ -128,12 +124,12 @@ namespace MediaPortalClearArtLoader
                 else
                 {
                   Log("More than one image available for " + serieName + "(" + serieId + ")");
-                  if (option == 1)
+                  if (_option == MultipleImagesOptions.PickFirst)
                   {
                     Log("Choose first available image");
                     DownloadImage(0, localImages, client, GetFileName(serieId, serieName, 0), serieName);
                   }
-                  else if (option == 2)
+                  else if (_option == MultipleImagesOptions.PickRandom)
                   {
                     // Next(n) returns 0 to n-1, so with 3 images r is 0, 1 or 2. The same r picks
                     // the image and names the file.
@@ -141,7 +137,7 @@ namespace MediaPortalClearArtLoader
                     Log("Choosing random imgage between 0 and " + (localImages.Count - 1) + "-> " + r);
                     DownloadImage(r, localImages, client, GetFileName(serieId, serieName, r), serieName);
                   }
-                  else if (option == 3)
+                  else if (_option == MultipleImagesOptions.LoadAll)
                   {
                     // Each image goes to its own index-based file name, so existing files for
                     // those indexes are written again.
