@@ -29,26 +29,17 @@ namespace MediaPortalClearArtLoader
                 cbImageType.Items.Add(Enum.GetName(typeof(ClearArtImage.ImageType), _value));
             }
 
-            string _lastFolder = Settings.Default.LastFolder;
-            string _lastFilename = Settings.Default.LastFilename;
-            int _lastImageTypeSetting = Settings.Default.LastImageTypeSettings;
-            bool _lastOverwriteSetting = Settings.Default.LastOverwriteSettings;
-            int _lastMultipleImageSetting = Settings.Default.LastMultipleImages;
-            bool _lastXbmcSetting = Settings.Default.LastXbmcSelected;
-            bool _lastFanarttvSetting = Settings.Default.LastFanarttvSelected;
-            bool _lastCreateMissing = Settings.Default.LastCreateMissing;
+            cbUseXBMCStuff.Checked = Settings.Default.LastXbmcSelected;
+            cbUseFanartTv.Checked = Settings.Default.LastFanarttvSelected;
 
-            cbUseXBMCStuff.Checked = _lastXbmcSetting;
-            cbUseFanartTv.Checked = _lastFanarttvSetting;
-
-            txtOutputDir.Text = _lastFolder;
-            txtFileName.Text = _lastFilename;
-            cbOverrideExisting.Checked = _lastOverwriteSetting;
+            txtOutputDir.Text = Settings.Default.LastFolder;
+            txtFileName.Text = Settings.Default.LastFilename;
+            cbOverrideExisting.Checked = Settings.Default.LastOverwriteSettings;
             // A saved index must be within the item count. An out-of-range SelectedIndex throws
             // ArgumentOutOfRangeException.
-            cbMultipleImages.SelectedIndex = _lastMultipleImageSetting;
-            cbImageType.SelectedIndex = _lastImageTypeSetting;
-            cbMissingReport.Checked = _lastCreateMissing;
+            cbMultipleImages.SelectedIndex = Settings.Default.LastMultipleImages;
+            cbImageType.SelectedIndex = Settings.Default.LastImageTypeSettings;
+            cbMissingReport.Checked = Settings.Default.LastCreateMissing;
         }
 
         private void Main_FormClosing(object sender, FormClosingEventArgs e)
@@ -167,14 +158,14 @@ namespace MediaPortalClearArtLoader
                                 // Columns are read by position from SELECT *, so column 0 must be
                                 // the name and column 1 the id in local_series.
                                 string _name = SafeStr(_reader, 0);
-                                int _print_id = SafeInt32(_reader, 1);
+                                int _seriesId = SafeInt32(_reader, 1);
 
-                                Log("Found " + _name + "(" + _print_id + ")");
+                                Log("Found " + _name + "(" + _seriesId + ")");
 
                                 // For a duplicate id, the first name read is kept.
-                                if (!_items.ContainsKey(_print_id))
+                                if (!_items.ContainsKey(_seriesId))
                                 {
-                                    _items.Add(_print_id, _name);
+                                    _items.Add(_seriesId, _name);
                                 }
 
                                 _count++;
