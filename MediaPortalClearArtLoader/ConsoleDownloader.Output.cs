@@ -35,7 +35,8 @@ namespace MediaPortalClearArtLoader
     {
       // Characters that a file name cannot hold become "_" in the series name.
       var fileName = fileNamePattern.Replace("%s", _serieId.ToString())
-        .Replace("%n", string.Join("_", _serieName.Split(Path.GetInvalidFileNameChars()))).Replace("%i", _index.ToString());
+        .Replace("%n", string.Join("_", _serieName.Split(Path.GetInvalidFileNameChars())))
+        .Replace("%i", _index.ToString());
       return folderPath + "\\" + fileName;
     }
 
